@@ -455,7 +455,7 @@ public class MenuUI : MonoBehaviour
 				iTween.MoveTo(goPopupFreeCash, iTween.Hash("y", 26, "time", popupCloseTime, "easetype", iTween.EaseType.linear, "islocal", true, "oncomplete", "doAnim", "oncompleteparams", goPopupFreeCash, "oncompletetarget", this.gameObject));
 				break;
 			case "btnWatchAd":
-                
+                ADManager.instance.GameVideo();
 			    break;
                 
 		
