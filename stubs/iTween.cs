@@ -59,9 +59,14 @@ public class iTween : MonoBehaviour
 		return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : defaultValue;
 	}
 
+	bool flag(string key)
+	{
+		return args.ContainsKey(key) && (bool)args[key];
+	}
+
 	bool isLocal
 	{
-		get { return args.ContainsKey("islocal") && (bool)args["islocal"]; }
+		get { return flag("islocal"); }
 	}
 
 	Vector3 current
@@ -113,7 +118,7 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
-		fElapsed += args.ContainsKey("ignoretimescale") && (bool)args["ignoretimescale"] ? Time.unscaledDeltaTime : Time.deltaTime;
+		fElapsed += flag("ignoretimescale") ? Time.unscaledDeltaTime : Time.deltaTime;
 		float fDelay = number("delay", 0);
 		if (fElapsed < fDelay)
 		{
