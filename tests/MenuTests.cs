@@ -87,6 +87,10 @@ public class MenuTests : Game
 		Assert.True(shown("goPopupWarningCash"));
 		Assert.Equal("menu", Engine.scene);
 		Assert.Equal(180, cash);
+
+		play("tap btnWarningFreeCash", "tap btnWarningBack", "wait 1.2", "tap btnStart", "wait 0.1");
+		Assert.Equal("gameplay", Engine.scene);
+		Assert.Equal(1180 - 360, cash);
 	}
 
 	[Fact]

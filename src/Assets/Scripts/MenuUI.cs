@@ -892,6 +892,7 @@ public class MenuUI : MonoBehaviour
 			}
 			else if (strName == "btnStart")
 			{
+				setTotalCash();
 				source.TouchCollider.GetComponent<Renderer>().material = matBtnNormal;
 				if (PlayerPrefs.GetInt("totalcash") < deposite)
 				{
