@@ -1,5 +1,6 @@
-// The start: plays Unity's part for the game. It registers the scenes, loads "menu", runs frames of 1/30 s,
-// and reads typed commands from standard input, one a line (see Commands). Application.Quit (Escape) ends the run.
+// The start: plays Unity's part for the game. It keeps PlayerPrefs in PlayerPrefs.txt in the directory it is started
+// from, registers the scenes, loads "menu", runs frames of 1/30 s, and reads typed commands from standard input,
+// one a line (see Commands). Application.Quit (Escape) ends the run.
 using System;
 using UnityEngine;
 
@@ -7,6 +8,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		Engine.KeepPrefs("PlayerPrefs.txt");
 		Scenes.register();
 		Engine.LoadScene("menu");
 		Engine.Step(Commands.frame);

@@ -31,6 +31,12 @@ namespace UnityEngine
 			builders[name] = build;
 		}
 
+		// Saved data kept in a file between runs, as Unity keeps a player's PlayerPrefs: read now, written at each change.
+		public static void KeepPrefs(string path)
+		{
+			PlayerPrefs.read(path);
+		}
+
 		// A new run: no saved data, no input, time running, the connection up.
 		public static void Reset()
 		{

@@ -1,7 +1,10 @@
 // Stand-in for Unity (UnityEngine), not Unity itself: Time, Input, Screen, Debug, PlayerPrefs, Application and RenderSettings.
-// The host (example/ and the tests) sets the input and the connection through Engine; PlayerPrefs live in memory for the run.
+// The host (example/ and the tests) sets the input and the connection through Engine; PlayerPrefs live in memory
+// for the run, or are kept in a file when the host names one (Engine.KeepPrefs).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -122,6 +125,25 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		internal static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+		static string file;
+
+		// A line a key: the key, its kind (int or string) and its value, tab apart.
+		internal static void read(string path)
+		{
+			file = path;
+			if (!File.Exists(path))
+				return;
+			foreach (string[] words in File.ReadAllLines(path).Select(line => line.Split('\t', 3)).Where(words => words.Length == 3))
+			{
+				prefs[words[0]] = words[1] == "int" ? int.Parse(words[2]) : words[2];
+			}
+		}
+
+		static void write()
+		{
+			if (file != null)
+				File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : "string") + "\t" + p.Value));
+		}
 
 		public static bool HasKey(string key)
 		{
@@ -137,6 +159,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value)
 		{
 			prefs[key] = value;
+			write();
 		}
 
 		public static string GetString(string key)
@@ -148,6 +171,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			prefs[key] = value;
+			write();
 		}
 	}
 
