@@ -3,8 +3,9 @@
 //   key down KEY, key up KEY               UpArrow, DownArrow or Escape
 //   touch began|moved|ended X Y            a finger on the screen, pixels from the bottom left
 //   tilt X                                 the device tilted sideways, -1 to 1
+//   network off, network on                the device's connection
 //   wait SECONDS                           frames of 1/30 s
-//   show, show NAME                        the scene, or one object
+//   show, show NAME                        the scene, or one object (and its material)
 //   quit
 using System;
 using System.Globalization;
@@ -61,6 +62,11 @@ public static class Commands
 			Engine.Tilt(number(words[1]));
 			step(1);
 		}
+		else if (words.Length == 2 && words[0] == "network" && (words[1] == "off" || words[1] == "on"))
+		{
+			Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+			step(1);
+		}
 		else if (words.Length == 2 && words[0] == "wait")
 		{
 			step((int)Math.Round(number(words[1]) / frame));
@@ -72,7 +78,8 @@ public static class Commands
 		else if (words.Length == 2 && words[0] == "show")
 		{
 			GameObject go = Scenes.find(words[1]);
-			Console.WriteLine(go == null ? "no object named " + words[1] : go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position);
+			Renderer renderer = go == null ? null : go.GetComponent<Renderer>();
+			Console.WriteLine(go == null ? "no object named " + words[1] : go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position + (renderer != null && renderer.material != null ? ", material " + renderer.material.name : ""));
 		}
 		else if (words.Length == 1 && words[0] == "quit")
 		{
