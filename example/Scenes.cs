@@ -154,6 +154,17 @@ public static class Scenes
 			}
 		}
 
+		// The texts, each on the screen or in the popup that shows it, and the sign of a locked truck with its price
+		foreach (string name in new[] { "tmEarningAmount", "tmDepositAmount", "tmCashAmount" })
+		{
+			typeof(MenuUI).GetField(name).SetValue(menu, make(name, menu.goCarSelection.transform).AddComponent<TextMesh>());
+		}
+		menu.goLock = make("goLock", menu.goCarSelection.transform);
+		menu.tmUnlockValue = make("tmUnlockValue", menu.goLock.transform).AddComponent<TextMesh>();
+		menu.tmUnlockMsg = make("tmUnlockMsg", menu.goPopupUnlockTruck.transform).AddComponent<TextMesh>();
+		store.tmStoreMsg = make("tmStoreMsg", store.popupStoreMessage.transform).AddComponent<TextMesh>();
+		store.tmTotalCash = make("tmTotalCash", store.goPopupStore.transform).AddComponent<TextMesh>();
+
 		fill(menu, trGUI);
 		fill(store, trGUI);
 		menu.goPopupLoading.SetActive(false);
