@@ -14,6 +14,7 @@ public abstract class Game
 		MenuUI.selectedCar = 0;
 		MenuUI.selectedDeliverable = 0;
 		MenuUI.selectedLevel = 0;
+		levelselection.selectedLevel = 0;
 		gameplay.isFromGame = false;
 		gameplay.wheelAngle = 0;
 		Scenes.register();

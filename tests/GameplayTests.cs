@@ -38,6 +38,7 @@ public class GameplayTests : Game
 		Assert.Equal("100", text("tmLCCashLost"));
 		Assert.Equal("$480", text("tmLCTotal"));
 		Assert.Equal(480, cash);
+		Assert.Equal("1", PlayerPrefs.GetString("levelkids0status"));
 		Assert.True(find("camMain").transform.position.z > 40);
 		play("tap btnLCDone", "wait 6");
 		Assert.Equal("menu", Engine.scene);

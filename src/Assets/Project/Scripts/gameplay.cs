@@ -724,7 +724,7 @@ public class gameplay : MonoBehaviour {
 		
 		if(MenuUI.playMode == MenuUI.PlayModes.Express) {
 			CommonFunctions.changeGameDictionary("level" + levelselection.selectedLevel + "status", "2");
-		} else {
+		} else if(MenuUI.playMode == MenuUI.PlayModes.ExpressKids) {
 			CommonFunctions.changeGameDictionary("levelkids" + levelselection.selectedLevel + "status", "2");
 		}
 
@@ -737,7 +737,7 @@ public class gameplay : MonoBehaviour {
 					CommonFunctions.changeGameDictionary("level" + (levelselection.selectedLevel + 1) + "status", "1");
 					
 				}
-			} else {
+			} else if(MenuUI.playMode == MenuUI.PlayModes.ExpressKids) {
 				if(CommonFunctions.getGameDictionaryData("levelkids" + (levelselection.selectedLevel + 1) + "status") == "0") {
 					
 					CommonFunctions.changeGameDictionary("levelkids" + (levelselection.selectedLevel + 1) + "status", "1");
