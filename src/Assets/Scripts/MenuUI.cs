@@ -109,7 +109,6 @@ public class MenuUI : MonoBehaviour
 
 	private int loadinCapacity;
 	private float tempLocalScale;
-	private float tempLocalPosition;
 
 
 	// Text Mesh
@@ -287,12 +286,12 @@ public class MenuUI : MonoBehaviour
 		}
 		if (!PlayerPrefs.HasKey("car0level"))
 		{
-			PlayerPrefs.SetInt("car0level", (int)0);
-			PlayerPrefs.SetInt("car1level", (int)1);
-			PlayerPrefs.SetInt("car2level", (int)3);
-			PlayerPrefs.SetInt("car3level", (int)5);
-			PlayerPrefs.SetInt("car4level", (int)6);
-			PlayerPrefs.SetInt("car5level", (int)6);
+			PlayerPrefs.SetInt("car0level", 0);
+			PlayerPrefs.SetInt("car1level", 1);
+			PlayerPrefs.SetInt("car2level", 3);
+			PlayerPrefs.SetInt("car3level", 5);
+			PlayerPrefs.SetInt("car4level", 6);
+			PlayerPrefs.SetInt("car5level", 6);
 		}
 		
 		
@@ -809,7 +808,7 @@ public class MenuUI : MonoBehaviour
 							{
 								case 0:
 									iTween.MoveTo(camMain, iTween.Hash("x", 1.5f, "y", 1.25f, "z", -42f, "time", 2.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "enableDeliverablesSelection", "oncompletetarget", this.gameObject));
-									selectedLevel = (int)PlayerPrefs.GetInt("car0level");
+									selectedLevel = PlayerPrefs.GetInt("car0level");
 									if (selectedLevel < 2)
 									{
 										selectedLevel += 1;
@@ -822,7 +821,7 @@ public class MenuUI : MonoBehaviour
 									break;
 								case 1:
 									iTween.MoveTo(camMain, iTween.Hash("x", 1.5f, "y", 1.25f, "z", -36.5f, "time", 2.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "enableDeliverablesSelection", "oncompletetarget", this.gameObject));
-									selectedLevel = (int)PlayerPrefs.GetInt("car1level");
+									selectedLevel = PlayerPrefs.GetInt("car1level");
 									if (selectedLevel < 3)
 									{
 										selectedLevel += 1;
@@ -835,7 +834,7 @@ public class MenuUI : MonoBehaviour
 									break;
 								case 2:
 									iTween.MoveTo(camMain, iTween.Hash("x", 1.5f, "y", 1.5f, "z", -29.5f, "time", 2.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "enableDeliverablesSelection", "oncompletetarget", this.gameObject));
-									selectedLevel = (int)PlayerPrefs.GetInt("car2level");
+									selectedLevel = PlayerPrefs.GetInt("car2level");
 									if (selectedLevel < 5)
 									{
 										selectedLevel += 1;
@@ -848,7 +847,7 @@ public class MenuUI : MonoBehaviour
 									break;
 								case 3:
 									iTween.MoveTo(camMain, iTween.Hash("x", 0f, "y", 1.6f, "z", -22.5f, "time", 2.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "enableDeliverablesSelection", "oncompletetarget", this.gameObject));
-									selectedLevel = (int)PlayerPrefs.GetInt("car3level");
+									selectedLevel = PlayerPrefs.GetInt("car3level");
 									if (selectedLevel < 7)
 									{
 										selectedLevel += 1;
@@ -861,7 +860,7 @@ public class MenuUI : MonoBehaviour
 									break;
 								case 4:
 									iTween.MoveTo(camMain, iTween.Hash("x", -0.5f, "y", 1.6f, "z", -16f, "time", 2.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "enableDeliverablesSelection", "oncompletetarget", this.gameObject));
-									selectedLevel = (int)PlayerPrefs.GetInt("car4level");
+									selectedLevel = PlayerPrefs.GetInt("car4level");
 									if (selectedLevel < 8)
 									{
 										selectedLevel += 1;
@@ -874,7 +873,7 @@ public class MenuUI : MonoBehaviour
 									break;
 								case 5:
 									iTween.MoveTo(camMain, iTween.Hash("x", 0f, "y", 2f, "z", -8.5f, "time", 2.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "enableDeliverablesSelection", "oncompletetarget", this.gameObject));
-									selectedLevel = (int)PlayerPrefs.GetInt("car5level");
+									selectedLevel = PlayerPrefs.GetInt("car5level");
 									if (selectedLevel < 9)
 									{
 										selectedLevel += 1;
@@ -1164,10 +1163,7 @@ public class MenuUI : MonoBehaviour
 	private void SetLoaingCapacity(int loadingCapacity)
 	{
 		tempLocalScale = 0.968f;
-		tempLocalPosition = (0.0f);
 		ftemp = (tempLocalScale * loadingCapacity) / 100;
-		Vector3 vScale = trLoadingCapacitybar.localScale;
-		vScale.x = ftemp;
 		iTween.ScaleTo(trLoadingCapacitybar.gameObject, iTween.Hash("x", ftemp, "time", 0.5f, "easetype", iTween.EaseType.linear, "islocal", true, "ignoretimescale", true));
 		Vector3 vPos = trLoadingCapacitybar.localPosition;
 		vPos.x = (tempLocalScale - ftemp) / 2;

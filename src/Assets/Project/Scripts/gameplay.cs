@@ -337,7 +337,6 @@ public class gameplay : MonoBehaviour {
 	}
 
 	public void processButtonsDownPopup(ObserverTouch source) {
-		string strButtonName = source.TouchCollider.name;
 		auButton.Play();
 	}
 
