@@ -107,7 +107,7 @@ public class MenuUI : MonoBehaviour
 	private float xPosTopLeftBar;
 	private float xPosLoadingCapacity;
 
-	private int loadinCapacity;
+	private int loadingCapacity;
 	private float tempLocalScale;
 
 
@@ -167,7 +167,7 @@ public class MenuUI : MonoBehaviour
 	private int qty;
 	private int cost;
 	private int totalCost;
-	private int deposite;
+	private int deposit;
 	private GameObject[] deliverables;
 
 	void Awake()
@@ -638,9 +638,9 @@ public class MenuUI : MonoBehaviour
 						selectedCar++;
 						auNext.Play();
 						iTween.MoveTo(camMain, iTween.Hash("x", 10.25f, "y", 1.25f, "z", fCarSelectionCamXPos[selectedCar], "time", 1.2f, "islocal", false, "easetype", iTween.EaseType.easeOutBack, "ignoretimescale", true, "oncomplete", "enableCarSelection", "oncompletetarget", this.gameObject));
-						loadinCapacity = int.Parse(CommonFunctions.getGameDictionaryData("player" + selectedCar + "loadingcapacity"));
+						loadingCapacity = int.Parse(CommonFunctions.getGameDictionaryData("player" + selectedCar + "loadingcapacity"));
 						tmUnlockValue.text = "$" + CommonFunctions.getGameDictionaryData("player" + selectedCar + "unlockvalue");
-						SetLoaingCapacity(loadinCapacity);
+						SetLoadingCapacity(loadingCapacity);
 						SetLockedCars(selectedCar);
 						if ((selectedCar > 0) && (selectedCar < cars.Length - 1))
 						{
@@ -688,9 +688,9 @@ public class MenuUI : MonoBehaviour
 						selectedCar--;
 						auPrev.Play();
 						iTween.MoveTo(camMain, iTween.Hash("x", 10.25f, "y", 1.25f, "z", fCarSelectionCamXPos[selectedCar], "time", 1.2f, "islocal", false, "easetype", iTween.EaseType.easeOutBack, "ignoretimescale", true, "oncomplete", "enableCarSelection", "oncompletetarget", this.gameObject));
-						loadinCapacity = int.Parse(CommonFunctions.getGameDictionaryData("player" + selectedCar + "loadingcapacity"));
+						loadingCapacity = int.Parse(CommonFunctions.getGameDictionaryData("player" + selectedCar + "loadingcapacity"));
 						tmUnlockValue.text = "$" + CommonFunctions.getGameDictionaryData("player" + selectedCar + "unlockvalue");
-						SetLoaingCapacity(loadinCapacity);
+						SetLoadingCapacity(loadingCapacity);
 						SetLockedCars(selectedCar);
 						if ((selectedCar < cars.Length - 1) && (selectedCar > 0))
 						{
@@ -893,7 +893,7 @@ public class MenuUI : MonoBehaviour
 			{
 				setTotalCash();
 				source.TouchCollider.GetComponent<Renderer>().material = matBtnNormal;
-				if (PlayerPrefs.GetInt("totalcash") < deposite)
+				if (PlayerPrefs.GetInt("totalcash") < deposit)
 				{
 					blnPopup = true;
 					goPopupWarningCash.transform.parent.gameObject.SetActive(true);
@@ -921,13 +921,13 @@ public class MenuUI : MonoBehaviour
 
 		cost = int.Parse(CommonFunctions.getGameDictionaryData("props" + (selectedDeliverable) + "Cost"));
 		totalCost = qty * cost;
-		deposite = (int)(totalCost * (0.30f));
+		deposit = (int)(totalCost * (0.30f));
 		tmEarningAmount.text = "$ " + cost + " X " + qty + " = $ " + totalCost;
-		tmDepositAmount.text = "$ " + deposite;
+		tmDepositAmount.text = "$ " + deposit;
 		tmCashAmount.text = "$ " + PlayerPrefs.GetInt("totalcash");
-		if (PlayerPrefs.GetInt("totalcash") >= deposite)
+		if (PlayerPrefs.GetInt("totalcash") >= deposit)
 		{
-			deductedCash = PlayerPrefs.GetInt("totalcash") - deposite;
+			deductedCash = PlayerPrefs.GetInt("totalcash") - deposit;
 		}
 	}
 
@@ -964,8 +964,8 @@ public class MenuUI : MonoBehaviour
 		tmCashAmount.text = "$ " + PlayerPrefs.GetInt("totalcash");
 		iTween.MoveTo(goTotalCash, iTween.Hash("x", xPosTopLeftBar, "time", 0.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "islocal", true));
 		iTween.MoveTo(goLoadingCapacity, iTween.Hash("x", xPosLoadingCapacity, "time", 0.1f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "islocal", true));
-		loadinCapacity = int.Parse(CommonFunctions.getGameDictionaryData("player" + selectedCar + "loadingcapacity"));
-		SetLoaingCapacity(loadinCapacity);
+		loadingCapacity = int.Parse(CommonFunctions.getGameDictionaryData("player" + selectedCar + "loadingcapacity"));
+		SetLoadingCapacity(loadingCapacity);
 	}
 
 	void DisableCarSelection()
@@ -1160,7 +1160,7 @@ public class MenuUI : MonoBehaviour
 
 	}
 
-	private void SetLoaingCapacity(int loadingCapacity)
+	private void SetLoadingCapacity(int loadingCapacity)
 	{
 		tempLocalScale = 0.968f;
 		ftemp = (tempLocalScale * loadingCapacity) / 100;
